@@ -54,7 +54,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
 
     private void Update()
     {
-        if (Snake.Instance.stateSnake != StateSnake.Idle) return;
+        if (Snake.Instance.stateSnake != StateSnake.Alive) return;
         // A new stretch is built only once the snake's final point comes within one snake size of
         // the generator, and never during the bonus stage.
         if (transform.position.y < Snake.Instance.positionFinal.transform.position.y + Snake.Instance.sizeY && !checkBlackHole)
@@ -458,12 +458,12 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
                     if (i <= 5)
                         ObjectPools.Instance.GetPooledObject(10, transform.position +
                         new Vector3(((i - 1) - 2) * x_ObssetBox, (i + 0.5f - 21) * y_ObssetBox, 0), Quaternion.identity);
-                    else if (i > 5 && i <= 14)
+                    else if (i > 5 && i <= 13)
                         ObjectPools.Instance.GetPooledObject(10, transform.position +
                         new Vector3((Mathf.Abs(4 - (i - 5)) - 2) * x_ObssetBox, (i + 0.5f - 21) * y_ObssetBox, 0), Quaternion.identity);
-                    else if (i > 14 && i <= 21)
+                    else if (i > 13 && i <= 21)
                         ObjectPools.Instance.GetPooledObject(10, transform.position +
-                        new Vector3((Mathf.Abs(4 - (i - 14)) - 2) * x_ObssetBox, (i + 0.5f - 21) * y_ObssetBox, 0), Quaternion.identity);
+                        new Vector3((Mathf.Abs(4 - (i - 13)) - 2) * x_ObssetBox, (i + 0.5f - 21) * y_ObssetBox, 0), Quaternion.identity);
                 }
                 break;
         }

@@ -860,7 +860,7 @@ public class Snake : Singleton<Snake>
     /// <summary>
     /// Returns 0 below 20% of max, 1 from 20% up to 50%, and 2 from 50% up.
     /// </summary>
-    private int GetSprite_indexBox(float x, float max)
+    public int GetSprite_indexBox(float x, float max)
     {
         if (x >= 0.2f * max && x < 0.5f * max)
         {

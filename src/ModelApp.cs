@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class ModelApp
+{
+    public string link;
+    public string image;
+}

@@ -1,0 +1,10 @@
+public enum StateSnake
+{
+    Alive,
+    Death
+}
+
+public enum StyleSnake
+{
+    Default
+}
