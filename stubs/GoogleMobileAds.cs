@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads SDK (GoogleMobileAds.Api): no network; an ad loads at once unless
-// its unit id or the app id is empty, then OnAdFailedToLoad runs. Showing logs a line naming AdMob and
+// its unit id is empty, then OnAdFailedToLoad runs. Showing logs a line naming AdMob and
 // the id; the reward and the close follow on the next frame.
 using System;
 using UnityEngine;
@@ -8,9 +8,7 @@ namespace GoogleMobileAds.Api
 {
     public static class MobileAds
     {
-        internal static string appId = "";
-
-        public static void Initialize(string appId) => MobileAds.appId = appId;
+        public static void Initialize(string appId) => Console.WriteLine("AdMob: initialised for app " + appId);
     }
 
     public abstract class Ad
@@ -26,7 +24,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd()
         {
-            loaded = !string.IsNullOrEmpty(MobileAds.appId) && !string.IsNullOrEmpty(adUnitId);
+            loaded = !string.IsNullOrEmpty(adUnitId);
             (loaded ? OnAdLoaded : OnAdFailedToLoad)?.Invoke(this, EventArgs.Empty);
         }
 

@@ -4,26 +4,32 @@ using UnityEngine;
 
 namespace Spine
 {
-    public class AnimationState
-    {
-        /// <summary>The animation playing on track 0, or null.</summary>
-        public string current;
-        public bool loop;
-
-        public void SetAnimation(int trackIndex, string animationName, bool loop)
-        {
-            current = animationName;
-            this.loop = loop;
-        }
-
-        public void ClearTrack(int trackIndex) => current = null;
-    }
-
     public class Skeleton
     {
         public bool inSetupPose = true;
 
         public void SetToSetupPose() => inSetupPose = true;
+    }
+
+    public class AnimationState
+    {
+        private readonly Skeleton skeleton;
+
+        /// <summary>The animation playing, or null.</summary>
+        public string current;
+
+        public AnimationState(Skeleton skeleton)
+        {
+            this.skeleton = skeleton;
+        }
+
+        public void SetAnimation(int trackIndex, string animationName, bool loop)
+        {
+            current = animationName;
+            skeleton.inSetupPose = false;
+        }
+
+        public void ClearTrack(int trackIndex) => current = null;
     }
 }
 
@@ -31,7 +37,13 @@ namespace Spine.Unity
 {
     public class SkeletonAnimation : MonoBehaviour
     {
-        public Spine.AnimationState state { get; } = new Spine.AnimationState();
-        public Spine.Skeleton skeleton { get; } = new Spine.Skeleton();
+        public SkeletonAnimation()
+        {
+            skeleton = new Spine.Skeleton();
+            state = new Spine.AnimationState(skeleton);
+        }
+
+        public Spine.AnimationState state { get; }
+        public Spine.Skeleton skeleton { get; }
     }
 }
