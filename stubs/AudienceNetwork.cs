@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace AudienceNetwork
 {
-    public enum AdPosition { CUSTOM, TOP, BOTTOM }
+    public enum AdPosition { CUSTOM, TOP }
 
     public enum AdSize { BANNER_HEIGHT_50 }
 

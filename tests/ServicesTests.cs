@@ -88,7 +88,7 @@ public class ServicesTests : SceneTest
         SceneGame.Frame();
         LevelGame level = Singleton<LevelGame>.Instance;
         Engine.LoadScene("SceneGame");
-        Assert.Single(Engine.objects.Where(g => g.GetComponent<LevelGame>() != null));
+        Assert.Single(Engine.objects, g => g.GetComponent<LevelGame>() != null);
         Assert.Same(level, Object.FindObjectOfType<LevelGame>());
         GameObject tail = new GameObject("Tail");
         tail.AddComponent<SpriteRenderer>();

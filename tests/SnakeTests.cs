@@ -59,7 +59,7 @@ public class SnakeTests : SceneTest
         Assert.Equal(3, Snake.listGameObject.Count);
         Assert.Equal(2, Manager.score);
         Assert.False(box.gameObject.activeSelf);
-        Assert.Contains(Active("EffectBox"), e => e.transform.position == box.transform.position);
+        Assert.Contains(Active("EffectBox"), e => Vector3.Distance(e.transform.position, box.transform.position) < 0.01f);
         Assert.True(Snake.transform.position.y > 2f);
     }
 

@@ -55,7 +55,6 @@ namespace UnityEngine.Networking
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private string url;
         public bool isNetworkError, isHttpError;
-        public string error;
         public DownloadHandler downloadHandler = new DownloadHandler();
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest { url = uri };
@@ -67,12 +66,10 @@ namespace UnityEngine.Networking
                 HttpResponseMessage response = client.GetAsync(url).Result;
                 downloadHandler.data = response.Content.ReadAsByteArrayAsync().Result;
                 isHttpError = !response.IsSuccessStatusCode;
-                error = isHttpError ? "HTTP " + (int)response.StatusCode : null;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 isNetworkError = true;
-                error = e.GetBaseException().Message;
             }
             return new AsyncOperation();
         }
