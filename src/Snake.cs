@@ -448,6 +448,7 @@ public class Snake : Singleton<Snake>
             GameObject pooledObject = Singleton<ObjectPools>.Instance.GetPooledObject(18, this.positionFinal.transform.position, Quaternion.identity);
             this.listGameObject.Add(pooledObject);
         }
+        this.GetText();
     }
 
     // kiem tra box

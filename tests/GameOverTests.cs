@@ -41,6 +41,7 @@ public class GameOverTests : SceneTest
         Assert.Contains("Unity Ads: rewardedVideo shown", Log);
         Assert.Equal(StateSnake.Alive, Snake.stateSnake);
         Assert.Equal(3, Snake.listGameObject.Count);
+        Assert.Equal("3", Label(Snake.gameObject));
         Assert.False(Manager.panelGameOver.activeSelf);
         SceneGame.Run(6.5f);
         Box(Snake.transform.position.x, Snake.transform.position.y + 1.5f, 100);
