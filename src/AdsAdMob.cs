@@ -1,7 +1,7 @@
 using GoogleMobileAds.Api;
 /// <summary>
 /// Loads and shows AdMob banner, interstitial and rewarded video ads; each ad object is destroyed
-/// and nulled on failure or close.
+/// and nulled on failure or close (the rewarded video, which has no Destroy, is only nulled).
 /// </summary>
 public class AdsAdMob
 {
@@ -23,7 +23,7 @@ public class AdsAdMob
         {
             return;
         }
-        bannerView = new BannerView(Config.ADMOB_BANNER);
+        bannerView = new BannerView(Config.ADMOB_BANNER, AdSize.Banner, AdPosition.Top);
         bannerView.OnAdLoaded += (delegate
         {
             if (Singleton<AdsManager>.Instance.isShowBanner == true)
@@ -40,7 +40,7 @@ public class AdsAdMob
             bannerView.Destroy();
             bannerView = null;
         });
-        bannerView.LoadAd();
+        bannerView.LoadAd(new AdRequest.Builder().Build());
     }
 
     public void HideBanner()
@@ -79,7 +79,7 @@ public class AdsAdMob
             interstitial = null;
             this.RequestInterstitial();
         });
-        interstitial.LoadAd();
+        interstitial.LoadAd(new AdRequest.Builder().Build());
     }
 
     public bool ShowInterstitial()
@@ -102,7 +102,6 @@ public class AdsAdMob
         rewardBasedVideo = new RewardedAd(Config.ADMOB_REWARD);
         rewardBasedVideo.OnAdFailedToLoad += (delegate
         {
-            rewardBasedVideo.Destroy();
             rewardBasedVideo = null;
         });
         rewardBasedVideo.OnUserEarnedReward += (delegate
@@ -118,11 +117,10 @@ public class AdsAdMob
             {
                 AdsManager.OnCloseBasedVideo();
             }
-            rewardBasedVideo.Destroy();
             rewardBasedVideo = null;
             this.RequestRewardBasedVideo();
         });
-        rewardBasedVideo.LoadAd();
+        rewardBasedVideo.LoadAd(new AdRequest.Builder().Build());
     }
 
     public bool ShowRewardBasedVideo()

@@ -11,10 +11,28 @@ namespace GoogleMobileAds.Api
         public static void Initialize(string appId) => Console.WriteLine("AdMob: initialised for app " + appId);
     }
 
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build() => new AdRequest();
+        }
+    }
+
+    public class AdSize
+    {
+        public static readonly AdSize Banner = new AdSize();
+    }
+
+    public enum AdPosition
+    {
+        Top
+    }
+
     public abstract class Ad
     {
         protected readonly string adUnitId;
-        private bool loaded;
+        protected bool loaded;
         public event EventHandler<EventArgs> OnAdLoaded, OnAdFailedToLoad, OnAdClosed;
 
         protected Ad(string adUnitId)
@@ -22,15 +40,13 @@ namespace GoogleMobileAds.Api
             this.adUnitId = adUnitId;
         }
 
-        public void LoadAd()
+        public void LoadAd(AdRequest request)
         {
             loaded = !string.IsNullOrEmpty(adUnitId);
             (loaded ? OnAdLoaded : OnAdFailedToLoad)?.Invoke(this, EventArgs.Empty);
         }
 
         public bool IsLoaded() => loaded;
-
-        public void Destroy() => loaded = false;
 
         /// <summary>Logs the ad, then closes it on the next frame, after the given step.</summary>
         protected void Present(string kind, Action beforeClose)
@@ -47,7 +63,9 @@ namespace GoogleMobileAds.Api
 
     public class BannerView : Ad
     {
-        public BannerView(string adUnitId) : base(adUnitId) { }
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) : base(adUnitId) { }
+
+        public void Destroy() => loaded = false;
 
         public void Show() => Console.WriteLine("AdMob: banner " + adUnitId + " shown");
 
@@ -57,6 +75,8 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd : Ad
     {
         public InterstitialAd(string adUnitId) : base(adUnitId) { }
+
+        public void Destroy() => loaded = false;
 
         public void Show() => Present("interstitial", null);
     }
