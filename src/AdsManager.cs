@@ -84,7 +84,7 @@ public class AdsManager : Singleton<AdsManager>
             // Starts at the rotating index and wraps, so each network in the list is tried once;
             // with 3 entries and index 2 the order is 2, 0, 1.
             int tempCount = this.countInitialization +i;
-            if(tempCount >= listOrder.Length)
+            while(tempCount >= listOrder.Length)
             {
                 tempCount -= listOrder.Length;
             }
@@ -102,7 +102,7 @@ public class AdsManager : Singleton<AdsManager>
         // The start position advances each call whether or not an ad was shown, spreading
         // impressions across networks.
         this.countInitialization++;
-        if (this.countInitialization == listOrder.Length)
+        if (this.countInitialization >= listOrder.Length)
         {
             this.countInitialization = 0;
         }
@@ -160,7 +160,7 @@ public class AdsManager : Singleton<AdsManager>
         for (int i = 0; i < listOrder.Length; i++)
         {
             int tempCount = this.countRewardBasedVideo + i;
-            if (tempCount >= listOrder.Length)
+            while (tempCount >= listOrder.Length)
             {
                 tempCount -= listOrder.Length;
             }
@@ -176,7 +176,7 @@ public class AdsManager : Singleton<AdsManager>
             check = SelectRewardedVideo("0");
         }
         this.countRewardBasedVideo++;
-        if (this.countRewardBasedVideo == listOrder.Length)
+        if (this.countRewardBasedVideo >= listOrder.Length)
         {
             this.countRewardBasedVideo = 0;
         }

@@ -64,6 +64,7 @@ public class ButtonGameOtherApp : MonoBehaviour
 			File.WriteAllBytes(text, data);
 			ReadImage(text);
 		}
+		www.Dispose();
 	}
 
 	private void ReadImage(string fullName)

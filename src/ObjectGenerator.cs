@@ -365,7 +365,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
 
     public void GeneratorMapBlackHole()
     {
-        for (int i = 0; i < 11; i++)
+        for (int i = 0; i < 12; i++)
         {
             for (int j = 0; j < 5; j++)
             {

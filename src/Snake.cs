@@ -319,6 +319,7 @@ public class Snake : Singleton<Snake>
             this.timeDelayGameOver = this.timeDelayGameOverDefault;
             this.theSpriteRenderer.sprite = null;
             this.stateSnake = StateSnake.Death;
+            return;
         }
         if (!Singleton<ObjectGenerator>.Instance.checkBlackHole)
         {
@@ -353,9 +354,9 @@ public class Snake : Singleton<Snake>
                 Play("BomNo");
                 this.listBecameGameObject[i].GetComponent<BoxController>().Reset();
             }
-            // Removing while going forward skips every other element; the Reset in the loop above
-            // can also change the list's contents.
-            for (int j = 0; j < this.listBecameGameObject.Count; j++)
+            // Removing from the end reaches every element, even where the Reset in the loop above
+            // has already changed the list's contents.
+            for (int j = this.listBecameGameObject.Count - 1; j >= 0; j--)
             {
                 this.listBecameGameObject.Remove(this.listBecameGameObject[j]);
             }

@@ -20,7 +20,9 @@ public class AdsTests : SceneTest
         SceneGame.Run(0.5f);
         Singleton<FirebaseManager>.Instance.arrStringFull = new[] { "2", "0", "1" };
         AdsManager ads = Singleton<AdsManager>.Instance;
-        Assert.Equal(new[] { "Unity Ads", "AdMob", "Audience Network", "Unity Ads" }, Enumerable.Range(0, 4).Select(i => Shown(ads.ShowInterstitialAds)));
+        Assert.Equal(new[] { "Unity Ads", "AdMob", "Audience Network", "Unity Ads", "AdMob" }, Enumerable.Range(0, 5).Select(i => Shown(ads.ShowInterstitialAds)));
+        Singleton<FirebaseManager>.Instance.arrStringFull = new[] { "1" };
+        Assert.Equal("Audience Network", Shown(ads.ShowInterstitialAds));
     }
 
     [Fact]
@@ -43,6 +45,8 @@ public class AdsTests : SceneTest
         Assert.Equal(new[] { "2", "0", "1" }, firebase.arrStringFull);
         Assert.Equal(new[] { "0", "2" }, firebase.arrStringReward);
         Assert.Equal("AdMob", Shown(Singleton<AdsManager>.Instance.ShowRewardedVideo));
+        firebase.arrStringReward = new[] { "2" };
+        Assert.Equal("Unity Ads", Shown(Singleton<AdsManager>.Instance.ShowRewardedVideo));
     }
 
     [Fact]

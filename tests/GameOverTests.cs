@@ -10,6 +10,7 @@ public class GameOverTests : SceneTest
         Box(0f, 2f, 50);
         SceneGame.Run(1f);
         Assert.Equal(StateSnake.Death, Snake.stateSnake);
+        Assert.Null(Snake.GetComponent<SpriteRenderer>().sprite);
         SceneGame.Run(2f);
         Assert.True(Manager.panelGameOver.activeSelf);
         Assert.Equal("3", Manager.textDelayBackMenu.text);
@@ -44,6 +45,7 @@ public class GameOverTests : SceneTest
         Assert.Equal("3", Label(Snake.gameObject));
         Assert.False(Manager.panelGameOver.activeSelf);
         SceneGame.Run(6.5f);
+        Assert.NotNull(Snake.GetComponent<SpriteRenderer>().sprite);
         Box(Snake.transform.position.x, Snake.transform.position.y + 1.5f, 100);
         bool panelShown = false;
         for (int i = 0; i < 500 && Engine.scene == "SceneGame"; i++)

@@ -50,7 +50,7 @@ namespace UnityEngine.Networking
     }
 
     /// <summary>GET only; the request completes within SendWebRequest, so one yield waits for it.</summary>
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         private string url;
@@ -73,5 +73,7 @@ namespace UnityEngine.Networking
             }
             return new AsyncOperation();
         }
+
+        public void Dispose() => downloadHandler = null;
     }
 }
