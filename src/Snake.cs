@@ -13,7 +13,7 @@ public class Snake : Singleton<Snake>
 
     public List<GameObject> listGameObject = new List<GameObject>(); // luu tru danh sach cac phan cua con ran
 
-    private List<Vector3> listVt3 = new List<Vector3>();
+    private List<Vector3> listPos = new List<Vector3>();
 
     public float y_Offset;
 
@@ -44,7 +44,7 @@ public class Snake : Singleton<Snake>
     [SerializeField]
     private float deltaTimeSubtractIndext; // khoang tgian ket thuc
 
-    private Rigidbody2D theRigibody2d;
+    private Rigidbody2D theRigidbody2d;
 
     private float timeCurrent = -10f; // tgian hien tai
 
@@ -126,8 +126,8 @@ public class Snake : Singleton<Snake>
                 Singleton<ObjectGenerator>.Instance.BackMapDefault();
                 Singleton<GameManager>.Instance.GetTypeSnake();
             }
-            listVt3.Clear();
-            listVt3.Add(positionFinal.position);
+            listPos.Clear();
+            listPos.Add(positionFinal.position);
         }
     }
 
@@ -154,8 +154,8 @@ public class Snake : Singleton<Snake>
             Play("EatItem");
             this.PostEvent(EventID.OnTriggerStars, null);
             other.GetComponent<Stars>().Reset();
-            GameObject pooledObject2 = Singleton<ObjectPools>.Instance.GetPooledObject(2, other.transform.position, Quaternion.identity);
-            pooledObject2.GetComponent<SkeletonAnimation>().state.SetAnimation(0, "animation", false);
+            GameObject pooledObject = Singleton<ObjectPools>.Instance.GetPooledObject(2, other.transform.position, Quaternion.identity);
+            pooledObject.GetComponent<SkeletonAnimation>().state.SetAnimation(0, "animation", false);
             Singleton<ObjectPools>.Instance.Deactivate(other.gameObject);
         }
         if (other.tag == "Magnet")
@@ -163,16 +163,16 @@ public class Snake : Singleton<Snake>
             Play("EatItem");
             this.isMagnet = true;
             this.timeMagnet = 5f;
-            GameObject pooledObject3 = Singleton<ObjectPools>.Instance.GetPooledObject(1, other.transform.position, Quaternion.identity);
-            pooledObject3.GetComponent<SkeletonAnimation>().state.SetAnimation(0, "animation", false);
+            GameObject pooledObject = Singleton<ObjectPools>.Instance.GetPooledObject(1, other.transform.position, Quaternion.identity);
+            pooledObject.GetComponent<SkeletonAnimation>().state.SetAnimation(0, "animation", false);
             Singleton<ObjectPools>.Instance.Deactivate(other.gameObject);
         }
         if (other.tag == "Boomb")
         {
             Play("EatItem");
             this.isBoomb = true;
-            GameObject pooledObject4 = Singleton<ObjectPools>.Instance.GetPooledObject(1, other.transform.position, Quaternion.identity);
-            pooledObject4.GetComponent<SkeletonAnimation>().state.SetAnimation(0, "animation", false);
+            GameObject pooledObject = Singleton<ObjectPools>.Instance.GetPooledObject(1, other.transform.position, Quaternion.identity);
+            pooledObject.GetComponent<SkeletonAnimation>().state.SetAnimation(0, "animation", false);
             Singleton<ObjectPools>.Instance.Deactivate(other.gameObject);
         }
         if (other.tag == "RocketItem")
@@ -204,7 +204,7 @@ public class Snake : Singleton<Snake>
         this.stateSnake = StateSnake.Alive;
         this.RegisterListener(EventID.OnClickRocket, delegate(object param)
         {
-            this.ClickRocKet();
+            this.ClickRocket();
         });
         this.RegisterListener(EventID.OnClickBoomb, delegate(object param)
         {
@@ -215,7 +215,7 @@ public class Snake : Singleton<Snake>
             ClickPower();
         });
         this.sizeY = base.GetComponent<SpriteRenderer>().bounds.size.y / 2f;
-        this.theRigibody2d = base.GetComponent<Rigidbody2D>();
+        this.theRigidbody2d = base.GetComponent<Rigidbody2D>();
         // Starts with two tail segments. They are parked at an off-screen position until
         // DrawAllSnake first places them.
         for (int i = 1; i < 3; i++)
@@ -231,7 +231,7 @@ public class Snake : Singleton<Snake>
     {
         this.listBecameGameObject.Clear();
         this.listGameObject.Clear();
-        this.listVt3.Clear();
+        this.listPos.Clear();
         // Clears the static instance so the next scene's Snake registers fresh instead of
         // returning this destroyed one.
         Singleton<Snake>.instance = null;
@@ -252,12 +252,12 @@ public class Snake : Singleton<Snake>
         {
             // Sideways steering is limited to half a unit inside the screen edge on each side. It
             // assumes the camera is centred on x = 0.
-            if (Input.GetAxis("Mouse X") > 0f && base.transform.position.x < Camera.main.ScreenToWorldPoint(new Vector3((float)Screen.width, 1f)).x - 0.5f)
+            if (Input.GetAxis("Mouse X") > 0f && base.transform.position.x < Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 1f)).x - 0.5f)
             {
                 isSpeedX = true;
                 this.MoVing(true);
             }
-            if (Input.GetAxis("Mouse X") < 0f && base.transform.position.x >= -(Camera.main.ScreenToWorldPoint(new Vector3((float)Screen.width, 1f)).x - 0.5f))
+            if (Input.GetAxis("Mouse X") < 0f && base.transform.position.x >= -(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 1f)).x - 0.5f))
             {
                 isSpeedX = true;
                 this.MoVing(false);
@@ -376,9 +376,9 @@ public class Snake : Singleton<Snake>
             this.theSpriteRenderer.sprite = this.spriteDefault;
             this.isPower = false;
             this.speed = this.speedDefault;
-            foreach (GameObject gameObject2 in this.listGameObject)
+            foreach (GameObject gameObject in this.listGameObject)
             {
-                gameObject2.GetComponent<SpriteRenderer>().sprite = this.spriteTailSnake;
+                gameObject.GetComponent<SpriteRenderer>().sprite = this.spriteTailSnake;
             }
         }
         if (this.timeDelayRocket > 0f)
@@ -409,7 +409,7 @@ public class Snake : Singleton<Snake>
             Vector2 vector = new Vector3(Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position).x + this.deltaPosition, base.transform.position.y);
             if (Vector2.Distance(base.transform.position, vector) > 0.1f)
             {
-                this.theRigibody2d.MovePosition(Vector2.Lerp(this.theRigibody2d.position, vector, this.speedX * Time.fixedDeltaTime));
+                this.theRigidbody2d.MovePosition(Vector2.Lerp(this.theRigidbody2d.position, vector, this.speedX * Time.fixedDeltaTime));
             }
         }
     }
@@ -419,8 +419,8 @@ public class Snake : Singleton<Snake>
     /// </summary>
     private void Reset()
     {
-        this.listVt3.Clear();
-        this.listVt3.Add(this.positionFinal.transform.position);
+        this.listPos.Clear();
+        this.listPos.Add(this.positionFinal.transform.position);
         this.speed = this.speedDefault;
         this.timeCurrent = -10f;
         this.stateSnake = StateSnake.Alive;
@@ -453,7 +453,7 @@ public class Snake : Singleton<Snake>
     }
 
     // kiem tra box
-    private bool CheckBHitBox()
+    private bool CheckHitBox()
     {
         // Looks slightly more than half the head's height above positionFinal for a box on the
         // "Box" layer.
@@ -472,7 +472,7 @@ public class Snake : Singleton<Snake>
     // xu ly cham box
     private void HitBox()
     {
-        if (this.CheckBHitBox())
+        if (this.CheckHitBox())
         {
             // Blocked by a box, the head stops. The else branch brings the speed back on the next
             // step with no box ahead.
@@ -562,47 +562,47 @@ public class Snake : Singleton<Snake>
     private void UpdateListPositionHeader(bool isSpeedX)
     {
         Vector3 newPosition = positionFinal.transform.position;
-        if (listVt3.Count < 2)
+        if (listPos.Count < 2)
         {
-            listVt3.Insert(0, newPosition);
+            listPos.Insert(0, newPosition);
         }
         else
         {
             // Positive only when the head keeps moving along x the same way as the previous step;
             // a reversal or a stop gives zero or less.
-            float ratio = (newPosition.x - listVt3[0].x) * (listVt3[0].x - listVt3[1].x);
+            float ratio = (newPosition.x - listPos[0].x) * (listPos[0].x - listPos[1].x);
 
             // hướng hiện tại và hướng trước đó là theo trục x
-            if (GetRoundFloat(newPosition.x) == GetRoundFloat(listVt3[0].x) && GetRoundFloat(listVt3[0].x) == GetRoundFloat(listVt3[1].x))
+            if (GetRoundFloat(newPosition.x) == GetRoundFloat(listPos[0].x) && GetRoundFloat(listPos[0].x) == GetRoundFloat(listPos[1].x))
             {
-                listVt3[0] = new Vector3(listVt3[0].x, newPosition.y, listVt3[0].z);
+                listPos[0] = new Vector3(listPos[0].x, newPosition.y, listPos[0].z);
                 return;
             }
             // hướng hiện tại và hướng trước đó là theo trục y
-            if (ratio > 0 && GetRoundFloat(newPosition.y) == GetRoundFloat(listVt3[0].y) && GetRoundFloat(listVt3[0].y) == GetRoundFloat(listVt3[1].y))
+            if (ratio > 0 && GetRoundFloat(newPosition.y) == GetRoundFloat(listPos[0].y) && GetRoundFloat(listPos[0].y) == GetRoundFloat(listPos[1].y))
             {
-                listVt3[0] = new Vector3(newPosition.x, listVt3[0].y, listVt3[0].z);
+                listPos[0] = new Vector3(newPosition.x, listPos[0].y, listPos[0].z);
                 return;
             }
             //case di chuyển theo trục x, khi hướng hiện tại khác hướng trước đó và cách khoảng 1 vị trí, thực hiện việc thay thế thay đổi lại vị trí của đỉnh gần nhất
-            if (listVt3.Count > 3 && isSpeedX && ratio > 0 && GetRoundFloat(listVt3[2].x) == GetRoundFloat(listVt3[1].x) && GetRoundFloat(listVt3[1].x) != GetRoundFloat(listVt3[0].x))
+            if (listPos.Count > 3 && isSpeedX && ratio > 0 && GetRoundFloat(listPos[2].x) == GetRoundFloat(listPos[1].x) && GetRoundFloat(listPos[1].x) != GetRoundFloat(listPos[0].x))
             {
-                listVt3[0] = newPosition;
+                listPos[0] = newPosition;
                 return;
             }
             //case di chuyển theo trục y, khi hướng hiện tại khác hướng trước đó và cách khoảng 1 vị trí, thực hiện việc thay thế thay đổi lại vị trí của đỉnh gần nhất
-            if (listVt3.Count > 3 && isSpeedX && ratio > 0 && GetRoundFloat(listVt3[2].y) == GetRoundFloat(listVt3[1].y) && GetRoundFloat(listVt3[1].y) != GetRoundFloat(listVt3[0].y))
+            if (listPos.Count > 3 && isSpeedX && ratio > 0 && GetRoundFloat(listPos[2].y) == GetRoundFloat(listPos[1].y) && GetRoundFloat(listPos[1].y) != GetRoundFloat(listPos[0].y))
             {
-                listVt3[0] = newPosition;
+                listPos[0] = newPosition;
                 return;
             }
             // thêm điểm mới và so với điểm thứ 2 xem có trên cùng tọa độ hay không. Nếu trùng thực hiện xóa điểm thứ 2
-            listVt3.Insert(0, newPosition);
+            listPos.Insert(0, newPosition);
             // If the previous two vertices are closer than two segment spacings, the middle one is
             // dropped so the path list does not fill with tiny steps.
-            if (Vector3.Distance(listVt3[1], listVt3[2]) < 2 * y_Offset)
+            if (Vector3.Distance(listPos[1], listPos[2]) < 2 * y_Offset)
             {
-                listVt3.RemoveAt(1);
+                listPos.RemoveAt(1);
             }
         }
     }
@@ -620,15 +620,15 @@ public class Snake : Singleton<Snake>
 
         // With exactly two path points there is no corner to smooth, so segments go along the
         // straight line.
-        if (listVt3.Count == 2)
+        if (listPos.Count == 2)
         {
-            SetTailSnake(listVt3[0], listVt3[1], ref idxTail, ref delta);
+            SetTailSnake(listPos[0], listPos[1], ref idxTail, ref delta);
         }
         else
         {
-            // Each step smooths the corner at listVt3[i + 1]; only the last corner is pinned so
-            // its curve ends exactly on listVt3[i + 2].
-            for (int i = 0; i < listVt3.Count - 2; i++)
+            // Each step smooths the corner at listPos[i + 1]; only the last corner is pinned so
+            // its curve ends exactly on listPos[i + 2].
+            for (int i = 0; i < listPos.Count - 2; i++)
             {
                 // Once all segments are placed, older path points are no longer needed; endIdx
                 // marks where trimming starts.
@@ -637,7 +637,7 @@ public class Snake : Singleton<Snake>
                     endIdx = i + 2;
                     break;
                 }
-                DrawInterpolate(listVt3[i], listVt3[i + 1], listVt3[i + 2], ref idxTail, ref delta, ref delInterpolate, i == listVt3.Count - 3);
+                DrawInterpolate(listPos[i], listPos[i + 1], listPos[i + 2], ref idxTail, ref delta, ref delInterpolate, i == listPos.Count - 3);
             }
         }
 
@@ -653,10 +653,10 @@ public class Snake : Singleton<Snake>
             listGameObject[i].transform.position = position;
         }
 
-        // RemoveRange here keeps listVt3 from growing without bound as the snake climbs.
-        if (endIdx != -1 && endIdx < listVt3.Count)
+        // RemoveRange here keeps listPos from growing without bound as the snake climbs.
+        if (endIdx != -1 && endIdx < listPos.Count)
         {
-            listVt3.RemoveRange(endIdx, listVt3.Count - endIdx);
+            listPos.RemoveRange(endIdx, listPos.Count - endIdx);
         }
     }
 
@@ -697,19 +697,19 @@ public class Snake : Singleton<Snake>
     /// </summary>
     private void DrawInterpolate(Vector3 p0, Vector3 p1, Vector3 p2, ref int idxTail, ref float delta, ref float delInterpolate, bool isLast)
     {
-        List<Vector3> listPOsInerpolate = InterpolatePath(p0, p1, p2, ref delInterpolate);
+        List<Vector3> listPosInterpolate = InterpolatePath(p0, p1, p2, ref delInterpolate);
         if (isLast)
         {
-            listPOsInerpolate[listPOsInerpolate.Count - 1] = p2;
+            listPosInterpolate[listPosInterpolate.Count - 1] = p2;
         }
 
-        for (int i = 0; i < listPOsInerpolate.Count - 1; i++)
+        for (int i = 0; i < listPosInterpolate.Count - 1; i++)
         {
             if (idxTail >= listGameObject.Count)
             {
                 break;
             }
-            SetTailSnake(listPOsInerpolate[i], listPOsInerpolate[i + 1], ref idxTail, ref delta);
+            SetTailSnake(listPosInterpolate[i], listPosInterpolate[i + 1], ref idxTail, ref delta);
         }
     }
 
@@ -815,8 +815,8 @@ public class Snake : Singleton<Snake>
 
         for (int i = 0; i < 4; i++)
         {
-            Vector3 conTrol = FindIntersectionOf2Segment(p01[i], p12[i], p01[i + 1], p12[i + 1]);
-            path.Add(conTrol);
+            Vector3 control = FindIntersectionOf2Segment(p01[i], p12[i], p01[i + 1], p12[i + 1]);
+            path.Add(control);
         }
         path.Add(p2);
 
@@ -882,7 +882,7 @@ public class Snake : Singleton<Snake>
     }
 
     // button rocket
-    private void ClickRocKet()
+    private void ClickRocket()
     {
         if (this.timeDelayRocket <= 0f)
         {
@@ -919,32 +919,32 @@ public class Snake : Singleton<Snake>
     // toc do con ran
     private void GetSpeedSnake()
     {
-        float num = base.transform.position.y - (float)(Singleton<ObjectGenerator>.Instance.numberSnakeBlackHoleDistance);
-        if (num >= 50f && num < 150f && isChangeSpeedSnake == false)
+        float distance = base.transform.position.y - Singleton<ObjectGenerator>.Instance.numberSnakeBlackHoleDistance;
+        if (distance >= 50f && distance < 150f && isChangeSpeedSnake == false)
         {
             this.speedDefault += 1f;
             this.speed = this.speedDefault;
             this.isChangeSpeedSnake = true;
         }
-        else if (num >= 150f && num < 350f && isChangeSpeedSnake == true)
+        else if (distance >= 150f && distance < 350f && isChangeSpeedSnake == true)
         {
             this.speedDefault += 1f;
             this.speed = this.speedDefault;
             this.isChangeSpeedSnake = false;
         }
-        else if (num >= 350f && num < 600f && isChangeSpeedSnake == false)
+        else if (distance >= 350f && distance < 600f && isChangeSpeedSnake == false)
         {
             this.speedDefault += 1f;
             this.speed = this.speedDefault;
             this.isChangeSpeedSnake = true;
         }
-        else if (num >= 600f && num < 1000f && isChangeSpeedSnake == true)
+        else if (distance >= 600f && distance < 1000f && isChangeSpeedSnake == true)
         {
             this.speedDefault += 1.25f;
             this.speed = this.speedDefault;
             this.isChangeSpeedSnake = false;
         }
-        else if (num >= 1000f && isChangeSpeedSnake == false)
+        else if (distance >= 1000f && isChangeSpeedSnake == false)
         {
             this.speedDefault += 1.5f;
             this.speed = this.speedDefault;
