@@ -8,9 +8,9 @@ using UnityEngine;
 public class ObjectGenerator : Singleton<ObjectGenerator>
 {
     private Vector3 deltaY;
-    [HideInInspector] public float y_ObssetBox;
+    [HideInInspector] public float y_OffsetBox;
 
-    private float x_ObssetBox;
+    private float x_OffsetBox;
 
     [SerializeField] private StyleBoxFull styleBoxFull;
     private StyleBoxFull theStyleBoxFull;
@@ -39,8 +39,8 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
         // Offset between this generator and the full block row, reused to place every new stretch
         // relative to the generator.
         deltaY = transform.position - styleBoxFull.transform.position;
-        x_ObssetBox = styleBoxFull.x_ObssetBox;
-        y_ObssetBox = styleBoxFull.y_ObssetBox;
+        x_OffsetBox = styleBoxFull.x_OffsetBox;
+        y_OffsetBox = styleBoxFull.y_OffsetBox;
         for (int i = 0; i < 12; i++)
         {
             for (int j = 0; j < 5; j++)
@@ -64,7 +64,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
 
             // The full row sits 12 rows above the previous one, so the 12 generated rows fill the
             // gap between them.
-            theStyleBoxFull = ObjectPools.Instance.GetPooledObject(5, transform.position - deltaY + new Vector3(0, y_ObssetBox * 12,0),
+            theStyleBoxFull = ObjectPools.Instance.GetPooledObject(5, transform.position - deltaY + new Vector3(0, y_OffsetBox * 12,0),
                 Quaternion.identity).GetComponent<StyleBoxFull>();
             theStyleBoxFull.Reset();
             // The map is cleared after Reset and before GeneratorBox_Style so no cell from the
@@ -90,15 +90,15 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
     /// Order matters: blocks fill arrPoint first, then walls, food and power-ups take only the
     /// cells still free.
     /// </summary>
-    private void GeneratorAll(int numberY_ObssetBox)
+    private void GeneratorAll(int numberY_OffsetBox)
     {
-        GeneratorItemBox(numberY_ObssetBox);
-        GeneratorItemJamb(numberY_ObssetBox);
-        PutItemFood(numberY_ObssetBox);
-        PutItemBoomb_Magnet(numberY_ObssetBox);
+        GeneratorItemBox(numberY_OffsetBox);
+        GeneratorItemJamb(numberY_OffsetBox);
+        PutItemFood(numberY_OffsetBox);
+        PutItemBoomb_Magnet(numberY_OffsetBox);
     }
 
-    private void GeneratorItemBox(int numberY_ObssetBox)
+    private void GeneratorItemBox(int numberY_OffsetBox)
     {
         // Block rows use only even map rows, 2 to 10. Just over half the time one of them, rowBox,
         // becomes a single sliding block, and indexRowBlockItem records its map row so that the
@@ -117,7 +117,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
             if (rowBox >= 0 && i == rowBox)
             {
                 BoxController boxController = ObjectPools.Instance.GetPooledObject(6, transform.position - deltaY +
-                new Vector3(-2 * x_ObssetBox, (2 * i + 0.5f + numberY_ObssetBox) * y_ObssetBox, 0)
+                new Vector3(-2 * x_OffsetBox, (2 * i + 0.5f + numberY_OffsetBox) * y_OffsetBox, 0)
                     , Quaternion.identity).GetComponent<BoxController>();
                 // About 69% of the time the number falls below the current snake length, so it can
                 // be passed. Otherwise it ranges from half the length plus one up to length + 19.
@@ -137,7 +137,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
                 boxController.isMoving = true;
                 // The sliding block starts in the leftmost column and moves four columns, covering
                 // the full width.
-                boxController.maxDistance = 4 * x_ObssetBox;
+                boxController.maxDistance = 4 * x_OffsetBox;
                 boxController.speed = 4;
                 arrPoint[2 * i, 0] = (int)boxController.GetComponent<BoxController>().indext;
                 NotGetItemJamp(2 * i, 0);
@@ -159,7 +159,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
                     {
                         int random = Random.Range(0, columnList.Count);
                         GameObject go = ObjectPools.Instance.GetPooledObject(6, transform.position - deltaY +
-                        new Vector3((columnList[random] - 2) * x_ObssetBox, (2 * i + 0.5f + numberY_ObssetBox) * y_ObssetBox, 0)
+                        new Vector3((columnList[random] - 2) * x_OffsetBox, (2 * i + 0.5f + numberY_OffsetBox) * y_OffsetBox, 0)
                             , Quaternion.identity);
                         int randomText = Random.Range(0, 100);
                         if (randomText > 30)
@@ -182,7 +182,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
         }
     }
 
-    private void GeneratorItemJamb(int numberY_ObssetBox)
+    private void GeneratorItemJamb(int numberY_OffsetBox)
     {
         int n;
         if (!isCheckJampMax && Random.Range(0, 100) > 50) n = 12;
@@ -206,7 +206,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
                     if (arrPoint[i, columnList[random]] == -1)
                     {
                         ObjectPools.Instance.GetPooledObject(7, transform.position - deltaY +
-                        new Vector3((columnList[random] - 2 - 0.5f) * x_ObssetBox, (i + 0.5f + numberY_ObssetBox) * y_ObssetBox, 0), Quaternion.identity);
+                        new Vector3((columnList[random] - 2 - 0.5f) * x_OffsetBox, (i + 0.5f + numberY_OffsetBox) * y_OffsetBox, 0), Quaternion.identity);
                         columnList.Remove(columnList[random]);
                     }
                 }
@@ -252,7 +252,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
         }
     }
 
-    private void PutItemFood(int numberY_ObssetBox)
+    private void PutItemFood(int numberY_OffsetBox)
     {
         int putMoney = 0;
         // Food goes only in rows 1 to 10, at most one per row since random is 0 or 1, and stops
@@ -274,7 +274,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
                         // Random.Range excludes the upper bound, so the food value is 1 to 4.
                         int r = Random.Range(1, 5);
                         Food food = ObjectPools.Instance.GetPooledObject(0, transform.position - deltaY +
-                        new Vector3((list[random1] - 2) * x_ObssetBox, (i + 0.5f + numberY_ObssetBox) * y_ObssetBox, 0), Quaternion.identity).GetComponent<Food>();
+                        new Vector3((list[random1] - 2) * x_OffsetBox, (i + 0.5f + numberY_OffsetBox) * y_OffsetBox, 0), Quaternion.identity).GetComponent<Food>();
                         food.index = r;
                         food.GetText();
                         arrPoint[i, list[random1]] = -2;
@@ -287,7 +287,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
         }
     }
 
-    private void PutItemBoomb_Magnet(int numberY_ObssetBox)
+    private void PutItemBoomb_Magnet(int numberY_OffsetBox)
     {
         List<int> listOnPut = new List<int>();
         for (int i = 1; i <= 11; i++)
@@ -305,15 +305,15 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
         }
         // Pool 10 always places 2 to 6 items. The other pools each have a 15% chance of placing at
         // most one. All of them draw from the shared free list.
-        PutItem(10, 2, 6, ref listOnPut, numberY_ObssetBox);
-        PutItem(11, 0, 1, ref listOnPut, numberY_ObssetBox);
-        PutItem(12, 0, 1, ref listOnPut, numberY_ObssetBox);
-        PutItem(19, 0, 1, ref listOnPut, numberY_ObssetBox);
-        PutItem(20, 0, 1, ref listOnPut, numberY_ObssetBox);
+        PutItem(10, 2, 6, ref listOnPut, numberY_OffsetBox);
+        PutItem(11, 0, 1, ref listOnPut, numberY_OffsetBox);
+        PutItem(12, 0, 1, ref listOnPut, numberY_OffsetBox);
+        PutItem(19, 0, 1, ref listOnPut, numberY_OffsetBox);
+        PutItem(20, 0, 1, ref listOnPut, numberY_OffsetBox);
         listOnPut.Clear();
     }
 
-    private void PutItem(int index, int numberMin, int numberMax, ref List<int> listOnPut, int numberY_ObssetBox)
+    private void PutItem(int index, int numberMin, int numberMax, ref List<int> listOnPut, int numberY_OffsetBox)
     {
         if (index != 10)
         {
@@ -331,7 +331,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
             int row = n / 5;
             int column = n % 5;
             ObjectPools.Instance.GetPooledObject(index, transform.position - deltaY +
-                    new Vector3((column - 2) * x_ObssetBox, (row + 0.5f + numberY_ObssetBox) * y_ObssetBox, 0), Quaternion.identity);
+                    new Vector3((column - 2) * x_OffsetBox, (row + 0.5f + numberY_OffsetBox) * y_OffsetBox, 0), Quaternion.identity);
             i++;
             arrPoint[row, column] = -2;
             // Removing the used cell keeps two items from landing in the same place.
@@ -350,7 +350,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
             go.SetActive(true);
         }
 
-        GameObject blackHoleFade = ObjectPools.Instance.GetPooledObject(21, transform.position - deltaY + new Vector3(0, y_ObssetBox * 10), Quaternion.identity);
+        GameObject blackHoleFade = ObjectPools.Instance.GetPooledObject(21, transform.position - deltaY + new Vector3(0, y_OffsetBox * 10), Quaternion.identity);
         blackHoleFade.GetComponent<BoxCollider2D>().isTrigger = true;
 
         // The generator is moved to one snake size above the entry point so the next Update check
@@ -360,7 +360,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
         Snake.Instance.Play("Hoden");
 
         GeneratorAll(0);
-        numberSnakeBlackHoleDistance += 10 * y_ObssetBox;
+        numberSnakeBlackHoleDistance += 10 * y_OffsetBox;
     }
 
     public void GeneratorMapBlackHole()
@@ -378,7 +378,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
             go.SetActive(false);
         }
 
-        GameObject blackHoleFade = ObjectPools.Instance.GetPooledObject(21, transform.position - deltaY + new Vector3(0, y_ObssetBox * 15), Quaternion.identity);
+        GameObject blackHoleFade = ObjectPools.Instance.GetPooledObject(21, transform.position - deltaY + new Vector3(0, y_OffsetBox * 15), Quaternion.identity);
         blackHoleFade.GetComponent<BoxCollider2D>().isTrigger = true;
 
         Snake.Instance.transform.position = new Vector3(blackHoleFade.transform.position.x, blackHoleFade.transform.position.y, Snake.Instance.transform.position.z);
@@ -386,7 +386,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
 
         // Leaves 21 rows above the entry point for the pattern from GetTypeArrangement, which
         // places objects back from the generator's new position.
-        transform.position = new Vector3(transform.position.x, blackHoleFade.transform.position.y + y_ObssetBox * (21 + 1) + deltaY.y, transform.position.z);
+        transform.position = new Vector3(transform.position.x, blackHoleFade.transform.position.y + y_OffsetBox * (21 + 1) + deltaY.y, transform.position.z);
 
         int random = Random.Range(1, 4);
         GetTypeArrangement(random);
@@ -402,19 +402,19 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
                 if (i == 0 && j == r)
                 {
                     ObjectPools.Instance.GetPooledObject(21, transform.position - deltaY +
-                        new Vector3((j - 2) * x_ObssetBox, 0.5f * y_ObssetBox), Quaternion.identity);
+                        new Vector3((j - 2) * x_OffsetBox, 0.5f * y_OffsetBox), Quaternion.identity);
                 }
                 else
                 {
                     BoxController boxController = ObjectPools.Instance.GetPooledObject(6, transform.position - deltaY +
-                        new Vector3((j - 2) * x_ObssetBox, (i + 0.5f) * y_ObssetBox), Quaternion.identity).GetComponent<BoxController>();
+                        new Vector3((j - 2) * x_OffsetBox, (i + 0.5f) * y_OffsetBox), Quaternion.identity).GetComponent<BoxController>();
                     boxController.GetComponent<BoxController>().indextDefault = 100;
                     boxController.GetComponent<BoxController>().indext = boxController.GetComponent<BoxController>().indextDefault;
                     boxController.GetComponent<BoxController>().GetTheSprite();
                 }
             }
         }
-        numberSnakeBlackHoleDistance += 37 * y_ObssetBox;
+        numberSnakeBlackHoleDistance += 37 * y_OffsetBox;
     }
 
     /// <summary>
@@ -434,7 +434,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
                         if ((i + j) % 2 == 0)
                         {
                             ObjectPools.Instance.GetPooledObject(10, transform.position +
-                        new Vector3((j - 2) * x_ObssetBox, (i + 0.5f - 21) * y_ObssetBox, 0), Quaternion.identity);
+                        new Vector3((j - 2) * x_OffsetBox, (i + 0.5f - 21) * y_OffsetBox, 0), Quaternion.identity);
                         }
                     }
                 }
@@ -447,7 +447,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
                         if (i % 3 != 0)
                         {
                             ObjectPools.Instance.GetPooledObject(10, transform.position +
-                        new Vector3((j - 2) * x_ObssetBox, (i + 0.5f - 21) * y_ObssetBox, 0), Quaternion.identity);
+                        new Vector3((j - 2) * x_OffsetBox, (i + 0.5f - 21) * y_OffsetBox, 0), Quaternion.identity);
                         }
                     }
                 }
@@ -457,13 +457,13 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
                 {
                     if (i <= 5)
                         ObjectPools.Instance.GetPooledObject(10, transform.position +
-                        new Vector3(((i - 1) - 2) * x_ObssetBox, (i + 0.5f - 21) * y_ObssetBox, 0), Quaternion.identity);
+                        new Vector3(((i - 1) - 2) * x_OffsetBox, (i + 0.5f - 21) * y_OffsetBox, 0), Quaternion.identity);
                     else if (i > 5 && i <= 13)
                         ObjectPools.Instance.GetPooledObject(10, transform.position +
-                        new Vector3((Mathf.Abs(4 - (i - 5)) - 2) * x_ObssetBox, (i + 0.5f - 21) * y_ObssetBox, 0), Quaternion.identity);
+                        new Vector3((Mathf.Abs(4 - (i - 5)) - 2) * x_OffsetBox, (i + 0.5f - 21) * y_OffsetBox, 0), Quaternion.identity);
                     else if (i > 13 && i <= 21)
                         ObjectPools.Instance.GetPooledObject(10, transform.position +
-                        new Vector3((Mathf.Abs(4 - (i - 13)) - 2) * x_ObssetBox, (i + 0.5f - 21) * y_ObssetBox, 0), Quaternion.identity);
+                        new Vector3((Mathf.Abs(4 - (i - 13)) - 2) * x_OffsetBox, (i + 0.5f - 21) * y_OffsetBox, 0), Quaternion.identity);
                 }
                 break;
         }

@@ -9,11 +9,11 @@ public class StyleBoxFull : MonoBehaviour
 {
     [SerializeField]
     GameObject[] arrBox;
-    public float y_ObssetBox
+    public float y_OffsetBox
     {
         get { return arrBox[0].GetComponent<SpriteRenderer>().bounds.size.y; }
     }
-    public float x_ObssetBox
+    public float x_OffsetBox
     {
         get { return arrBox[0].GetComponent<SpriteRenderer>().bounds.size.x; }
     }
@@ -23,7 +23,7 @@ public class StyleBoxFull : MonoBehaviour
             return;
         // Hides the row once its top, five box heights above its pivot, falls to or below the
         // snake's final position plus its height.
-        if (transform.position.y+(y_ObssetBox)*5 <=Singleton<Snake>.Instance.positionFinal.transform.position.y+ Singleton<Snake>.Instance.sizeY)
+        if (transform.position.y+(y_OffsetBox)*5 <=Singleton<Snake>.Instance.positionFinal.transform.position.y+ Singleton<Snake>.Instance.sizeY)
         {
             this.gameObject.SetActive(false);
         }
