@@ -10,7 +10,7 @@ public class AdsManager : Singleton<AdsManager>
 	[HideInInspector]
 	public int indextWaitVideoFull = 3;
    
-    int countInitialization;
+    int countInterstitial;
     int countRewardBasedVideo;
     public AdsAdMob theAdsAdmob;
     public AdsUnity theAdsUnity;
@@ -83,7 +83,7 @@ public class AdsManager : Singleton<AdsManager>
         {
             // Starts at the rotating index and wraps, so each network in the list is tried once;
             // with 3 entries and index 2 the order is 2, 0, 1.
-            int tempCount = this.countInitialization +i;
+            int tempCount = this.countInterstitial +i;
             while(tempCount >= listOrder.Length)
             {
                 tempCount -= listOrder.Length;
@@ -101,13 +101,13 @@ public class AdsManager : Singleton<AdsManager>
         }
         // The start position advances each call whether or not an ad was shown, spreading
         // impressions across networks.
-        this.countInitialization++;
-        if (this.countInitialization >= listOrder.Length)
+        this.countInterstitial++;
+        if (this.countInterstitial >= listOrder.Length)
         {
-            this.countInitialization = 0;
+            this.countInterstitial = 0;
         }
         // Preloads the network that goes first next time; Unity Ads has no load step here.
-        LoadInterstitialAds(listOrder[this.countInitialization]);
+        LoadInterstitialAds(listOrder[this.countInterstitial]);
     }
 
     bool SelectInterstitialAds(string numberAds)
