@@ -38,7 +38,7 @@ public class AdsFacebook
             {
                 // Hiding is done by showing at an offset of 10000, which moves the banner off
                 // screen.
-                adView.Show((double)10000);
+                adView.Show(10000);
             }
         });
 
@@ -69,7 +69,7 @@ public class AdsFacebook
         if (adView)
         {
             this.currentAdViewPosition = AdPosition.CUSTOM;
-            adView.Show((double)10000);
+            adView.Show(10000);
         }
     }
 

@@ -22,8 +22,7 @@ public class AudioManager : Singleton<AudioManager>
 
 	private void Start()
 	{
-		AudioClip[] array = audioClips;
-		foreach (AudioClip audioClip in array)
+		foreach (AudioClip audioClip in audioClips)
 		{
 			// Lower-cased keys make lookups case-insensitive; names differing only by case make
 			// Add throw.

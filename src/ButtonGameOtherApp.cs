@@ -55,14 +55,14 @@ public class ButtonGameOtherApp : MonoBehaviour
 		{
 			byte[] bytes = Encoding.UTF8.GetBytes(image);
 			// Must match Start's path so later runs find the cache.
-			string text = Application.persistentDataPath + folder + "/" + Convert.ToBase64String(bytes).Replace('/', '_');
+			string path = Application.persistentDataPath + folder + "/" + Convert.ToBase64String(bytes).Replace('/', '_');
 			if (!Directory.Exists(Application.persistentDataPath + folder))
 			{
 				Directory.CreateDirectory(Application.persistentDataPath + folder);
 			}
 			byte[] data = www.downloadHandler.data;
-			File.WriteAllBytes(text, data);
-			ReadImage(text);
+			File.WriteAllBytes(path, data);
+			ReadImage(path);
 		}
 		www.Dispose();
 	}

@@ -125,21 +125,21 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
                 int random = Random.Range(0, 100);
                 if (random > 30)
                 {
-                    boxController.GetComponent<BoxController>().indextDefault = Random.Range(1, Snake.Instance.listGameObject.Count);
-                    boxController.GetComponent<BoxController>().indext = boxController.GetComponent<BoxController>().indextDefault;
+                    boxController.indextDefault = Random.Range(1, Snake.Instance.listGameObject.Count);
+                    boxController.indext = boxController.indextDefault;
                 }
                 else
                 {
-                    boxController.GetComponent<BoxController>().indextDefault = Random.Range(Mathf.RoundToInt(Snake.Instance.listGameObject.Count / 2) + 1, Snake.Instance.listGameObject.Count + 20);
-                    boxController.GetComponent<BoxController>().indext = boxController.GetComponent<BoxController>().indextDefault;
+                    boxController.indextDefault = Random.Range(Mathf.RoundToInt(Snake.Instance.listGameObject.Count / 2) + 1, Snake.Instance.listGameObject.Count + 20);
+                    boxController.indext = boxController.indextDefault;
                 }
-                boxController.GetComponent<BoxController>().GetTheSprite();
+                boxController.GetTheSprite();
                 boxController.isMoving = true;
                 // The sliding block starts in the leftmost column and moves four columns, covering
                 // the full width.
                 boxController.maxDistance = 4 * x_OffsetBox;
                 boxController.speed = 4;
-                arrPoint[2 * i, 0] = (int)boxController.GetComponent<BoxController>().indext;
+                arrPoint[2 * i, 0] = (int)boxController.indext;
                 NotGetItemJamp(2 * i, 0);
             }
             else
@@ -150,8 +150,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
                 if (randomBoxNumber == 3) isCheckJampMax = true;
                 if (randomBoxNumber != 0)
                 {
-                    List<int> columnList;
-                    columnList = new List<int> { 0, 1, 2, 3, 4 };
+                    List<int> columnList = new List<int> { 0, 1, 2, 3, 4 };
 
                     // Each chosen column is removed from the list, so the blocks in a row never
                     // share a column.
@@ -195,8 +194,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
             int randomBox = Random.Range(0, 3);
             if (randomBox != 0)
             {
-                List<int> columnList = new List<int>();
-                columnList = new List<int> { 1, 2, 3, 4};
+                List<int> columnList = new List<int> { 1, 2, 3, 4};
 
                 // When the chosen cell is taken, that attempt is used up and nothing is removed,
                 // so a row can get fewer walls than randomBox.
@@ -263,8 +261,7 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
             int random = Random.Range(0, 2);
             if (random != 0)
             {
-                List<int> list = new List<int>();
-                list = new List<int> { 0, 1, 2, 3, 4 };
+                List<int> list = new List<int> { 0, 1, 2, 3, 4 };
 
                 for (int j = 0; j < random; j++)
                 {
@@ -408,9 +405,9 @@ public class ObjectGenerator : Singleton<ObjectGenerator>
                 {
                     BoxController boxController = ObjectPools.Instance.GetPooledObject(6, transform.position - deltaY +
                         new Vector3((j - 2) * x_OffsetBox, (i + 0.5f) * y_OffsetBox), Quaternion.identity).GetComponent<BoxController>();
-                    boxController.GetComponent<BoxController>().indextDefault = 100;
-                    boxController.GetComponent<BoxController>().indext = boxController.GetComponent<BoxController>().indextDefault;
-                    boxController.GetComponent<BoxController>().GetTheSprite();
+                    boxController.indextDefault = 100;
+                    boxController.indext = boxController.indextDefault;
+                    boxController.GetTheSprite();
                 }
             }
         }

@@ -59,8 +59,8 @@ public class ObjectPools : Singleton<ObjectPools>
         return newObject;
     }
 
-    public void Deactivate(GameObject oj)
+    public void Deactivate(GameObject obj)
     {
-        oj.SetActive(false);
+        obj.SetActive(false);
     }
 }

@@ -18,8 +18,8 @@ public class ScrollBackground : MonoBehaviour
     {
         // The texture offset follows the distance moved since Start, so the background appears to
         // scroll with the camera.
-        float intYCurrent = transform.position.y - startY;
-        offsetY = intYCurrent * speed;
+        float distanceY = transform.position.y - startY;
+        offsetY = distanceY * speed;
         theMeshRenderer.material.mainTextureOffset = new Vector2(0, offsetY);
     }
 }

@@ -730,7 +730,6 @@ public class Snake : Singleton<Snake>
     private List<Vector3> InterpolatePath(Vector3 p00, Vector3 p1, Vector3 p22, ref float delta)
     {
         List<Vector3> path = new List<Vector3>();
-        path.Clear();
 
         Vector3 p0 = p00;
         if (delta > 0)
@@ -771,7 +770,6 @@ public class Snake : Singleton<Snake>
     private List<Vector3> InterpolateReal(Vector3 p0, Vector3 p1, Vector3 p2, float distance)
     {
         List<Vector3> path = new List<Vector3>();
-        path.Clear();
         path.Add(p0);
         float dis = distance / 5;
 
